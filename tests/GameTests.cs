@@ -111,6 +111,8 @@ public class GameTests
 
 		Do("key W 0.1");
 		Assert.Equal(-200, Torque(Get("Car2MP"), "LB"));
+		Do("key LeftArrow 0.1"); // P1 steers at its own speed after P2 last accelerated
+		Assert.Equal(0, car.transform.localEulerAngles.y, 3);
 	}
 
 	[Fact]

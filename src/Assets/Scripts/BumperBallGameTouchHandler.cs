@@ -127,12 +127,14 @@ public class BumperBallGameTouchHandler : TouchHandler
             {
                 this.selectedCar = MenuHandlerScript.selectedCarName;
                 this.SetArrows1();
+                this.SetP1Torque();
                 OnPlayerInput(leftInput, this.selectedCar);
             }
             if (Input.GetKey(KeyCode.A))
             {
                 this.selectedCar = Car2MP;
                 this.SetArrows2();
+                this.SetP2Torque();
                 OnPlayerInput(leftInput, this.selectedCar);
             }
 
@@ -140,12 +142,14 @@ public class BumperBallGameTouchHandler : TouchHandler
             {
                 this.selectedCar = MenuHandlerScript.selectedCarName;
                 this.SetArrows1();
+                this.SetP1Torque();
                 OnPlayerInput(rightInput, this.selectedCar);
             }
             if (Input.GetKey(KeyCode.D))
             {
                 this.selectedCar = Car2MP;
                 this.SetArrows2();
+                this.SetP2Torque();
                 OnPlayerInput(rightInput, this.selectedCar);
             }
 

@@ -134,8 +134,8 @@ public abstract class TouchHandler : MonoBehaviour
 					
 					if(touchStarted || touchIsMoving)
 					{
-						ResetAllVarOnTouchEnd();
 						OnTouchEnd(currMousePos, duration, touchType);
+						ResetAllVarOnTouchEnd();
 					}
 					
 				}
@@ -152,11 +152,11 @@ public abstract class TouchHandler : MonoBehaviour
 			
 			
 			duration = Time.time - touchStartTime;
-			deltaMove = currMousePos - prevMousePos;
 			
 			for (int i = 0; i < touches.Length; i++)
 			{ 
 				currMousePos = Input.GetTouch(i).position;
+				deltaMove = currMousePos - prevMousePos;
 				if(Input.GetTouch(i).phase == TouchPhase.Began)
 				{
 					prevMousePos = currMousePos;
@@ -183,8 +183,8 @@ public abstract class TouchHandler : MonoBehaviour
 				
 				else
 				{
-					ResetAllVarOnTouchEnd();
 					OnTouchEnd(currMousePos, duration, touchType);
+					ResetAllVarOnTouchEnd();
 				}
 				
 				
