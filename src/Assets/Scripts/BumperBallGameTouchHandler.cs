@@ -392,7 +392,7 @@ public class BumperBallGameTouchHandler : TouchHandler
             joystickCenter = new Vector2(joystickCenter.x, joystickCenter.z);
             tapPosition = new Vector2(tapPosition.x, tapPosition.z);
             Vector2 direction = new Vector2(tapPosition.x - joystickCenter.x, tapPosition.y - joystickCenter.y);
-            float angle = 57.29578f * Mathf.Atan(direction.y / direction.x);
+            float angle = Mathf.Rad2Deg * Mathf.Atan(direction.y / direction.x);
 
             if (direction.x <= 0 && direction.y <= 0)
             {
