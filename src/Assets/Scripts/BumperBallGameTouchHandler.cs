@@ -91,11 +91,11 @@ public class BumperBallGameTouchHandler : TouchHandler
     {
         base.Update();
 
-        if (MenuHandlerScript.selectedCarName != null)
+        if (MenuHandlerScript.selectedCar != null)
         {
             if (Input.GetKey(KeyCode.UpArrow))
             {
-                this.selectedCar = MenuHandlerScript.selectedCarName;
+                this.selectedCar = MenuHandlerScript.selectedCar;
                 this.SetArrows1();
                 this.SetP1Torque();
                 OnPlayerInput(upInput, this.selectedCar);
@@ -110,7 +110,7 @@ public class BumperBallGameTouchHandler : TouchHandler
 
             if (Input.GetKey(KeyCode.DownArrow))
             {
-                this.selectedCar = MenuHandlerScript.selectedCarName;
+                this.selectedCar = MenuHandlerScript.selectedCar;
                 this.SetArrows1();
                 this.SetP1Torque();
                 OnPlayerInput(downInput, this.selectedCar);
@@ -125,7 +125,7 @@ public class BumperBallGameTouchHandler : TouchHandler
 
             if (Input.GetKey(KeyCode.LeftArrow))
             {
-                this.selectedCar = MenuHandlerScript.selectedCarName;
+                this.selectedCar = MenuHandlerScript.selectedCar;
                 this.SetArrows1();
                 this.SetP1Torque();
                 OnPlayerInput(leftInput, this.selectedCar);
@@ -140,7 +140,7 @@ public class BumperBallGameTouchHandler : TouchHandler
 
             if (Input.GetKey(KeyCode.RightArrow))
             {
-                this.selectedCar = MenuHandlerScript.selectedCarName;
+                this.selectedCar = MenuHandlerScript.selectedCar;
                 this.SetArrows1();
                 this.SetP1Torque();
                 OnPlayerInput(rightInput, this.selectedCar);
@@ -164,7 +164,7 @@ public class BumperBallGameTouchHandler : TouchHandler
 
             if (isTorqueP1 == false)
             {
-                CancelTorque(MenuHandlerScript.selectedCarName);
+                CancelTorque(MenuHandlerScript.selectedCar);
             }
             if (isTorqueP2 == false)
             {
@@ -324,12 +324,12 @@ public class BumperBallGameTouchHandler : TouchHandler
     private void SetArrows1()
     {
 
-        if (MenuHandlerScript.selectedCarName != null && MenuHandlerScript.selectedCarName.transform.FindChild("LB") != null)
+        if (MenuHandlerScript.selectedCar != null && MenuHandlerScript.selectedCar.transform.FindChild("LB") != null)
         {
-            lB = MenuHandlerScript.selectedCarName.transform.FindChild("LB").GetComponent<WheelCollider>();
-            lF = MenuHandlerScript.selectedCarName.transform.FindChild("LF").GetComponent<WheelCollider>();
-            rB = MenuHandlerScript.selectedCarName.transform.FindChild("RB").GetComponent<WheelCollider>();
-            rF = MenuHandlerScript.selectedCarName.transform.FindChild("RF").GetComponent<WheelCollider>();
+            lB = MenuHandlerScript.selectedCar.transform.FindChild("LB").GetComponent<WheelCollider>();
+            lF = MenuHandlerScript.selectedCar.transform.FindChild("LF").GetComponent<WheelCollider>();
+            rB = MenuHandlerScript.selectedCar.transform.FindChild("RB").GetComponent<WheelCollider>();
+            rF = MenuHandlerScript.selectedCar.transform.FindChild("RF").GetComponent<WheelCollider>();
             if (!isTyreEnable)
             {
                 lB.gameObject.SetActive(false);
@@ -372,7 +372,7 @@ public class BumperBallGameTouchHandler : TouchHandler
     {
         if (playerType == "P1")
         {
-            return MenuHandlerScript.selectedCarName;
+            return MenuHandlerScript.selectedCar;
         }
         else
         {
@@ -458,7 +458,7 @@ public class BumperBallGameTouchHandler : TouchHandler
                     lB.motorTorque = -torque;
                     rB.motorTorque = -torque;
 
-                    if (MenuHandlerScript.selectedCarName != null && controllerCar == MenuHandlerScript.selectedCarName)
+                    if (MenuHandlerScript.selectedCar != null && controllerCar == MenuHandlerScript.selectedCar)
                     {
                         isTorqueP1 = true;
                     }
@@ -472,7 +472,7 @@ public class BumperBallGameTouchHandler : TouchHandler
                     lB.motorTorque = torque;
                     rB.motorTorque = torque;
 
-                    if (MenuHandlerScript.selectedCarName != null && controllerCar == MenuHandlerScript.selectedCarName)
+                    if (MenuHandlerScript.selectedCar != null && controllerCar == MenuHandlerScript.selectedCar)
                     {
                         isTorqueP1 = true;
                     }

@@ -19,7 +19,7 @@ public class MenuHandlerScript : MonoBehaviour
     private GameObject carTypeInstanceObj ;         // this use for carTypeInstanceObj game objcet   
     public Transform carParentSP;                   // this use for carParentSP game objcet 
     public Transform carParentMP;                   // this use for carParentMP game objcet 
-    public static GameObject selectedCarName;
+    public static GameObject selectedCar;
 
     public static bool carChoseStatus;
     public GameObject Menupanel;
@@ -116,7 +116,7 @@ public class MenuHandlerScript : MonoBehaviour
         carTypeInstanceObj.transform.localPosition = new Vector3(162f, 200f, 970f);
         carTypeInstanceObj.transform.localScale = new Vector3(6f, 12f, 6f);
         carTypeInstanceObj.name = CarChose;
-        MenuHandlerScript.selectedCarName = carTypeInstanceObj.gameObject;
+        MenuHandlerScript.selectedCar = carTypeInstanceObj.gameObject;
         
 
     }

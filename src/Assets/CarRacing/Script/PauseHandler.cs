@@ -37,12 +37,12 @@ public class PauseHandler : MonoBehaviour {
 			if (MenuHandlerScript.whichGameObjClick == "SinglePlayer") {
 				ScoreHandlerScript.ScoreAndProgressBarReset ();
 				singlePlayer.SetActive (false);
-				Destroy (MenuHandlerScript.selectedCarName.gameObject);
+				Destroy (MenuHandlerScript.selectedCar.gameObject);
 				Destroy (ThemeSelection.themePrefabInstanceObj.gameObject);
 			} else if (MenuHandlerScript.whichGameObjClick == "MultiPlayer") {
 				ScoreHandlerScript.ScoreAndProgressBarReset ();
 				multiPlayer.SetActive (false);
-				Destroy (MenuHandlerScript.selectedCarName.gameObject);
+				Destroy (MenuHandlerScript.selectedCar.gameObject);
 				Destroy (ThemeSelection.themePrefabInstanceObj.gameObject);
 			}
 			

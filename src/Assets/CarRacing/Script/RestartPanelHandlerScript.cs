@@ -55,14 +55,14 @@ public class RestartPanelHandlerScript : MonoBehaviour {
             {
                 ScoreHandlerScript.ScoreAndProgressBarReset();
                 singlePlayer.SetActive(false);
-                Destroy(MenuHandlerScript.selectedCarName.gameObject);
+                Destroy(MenuHandlerScript.selectedCar.gameObject);
 
             }
             else if (MenuHandlerScript.whichGameObjClick == "MultiPlayer")
             {
                 ScoreHandlerScript.ScoreAndProgressBarReset();
                 multiPlayer.SetActive(false);
-                Destroy(MenuHandlerScript.selectedCarName.gameObject);
+                Destroy(MenuHandlerScript.selectedCar.gameObject);
             }
             GameObject.Find("Camera").GetComponent<BumperBallGameTouchHandler>().restartPanel.SetActive(false);
             GameObject.Find("Camera").GetComponent<BumperBallGameTouchHandler>().MenuPanel.SetActive(true);

@@ -63,8 +63,8 @@ public class ScoreHandlerScript : MonoBehaviour {
 
 	
 	public void BallAndCarSinglePlayer(){
-		MenuHandlerScript.selectedCarName.rigidbody.velocity=Vector3.zero;
-		MenuHandlerScript.selectedCarName.transform.localPosition = new Vector3 (162, 200, 990);
+		MenuHandlerScript.selectedCar.rigidbody.velocity=Vector3.zero;
+		MenuHandlerScript.selectedCar.transform.localPosition = new Vector3 (162, 200, 990);
 
          GameObject.Find("Camera").GetComponent<BumperBallGameTouchHandler>().Car2OponentSP.rigidbody.velocity = Vector3.zero;
         GameObject.Find("Camera").GetComponent<BumperBallGameTouchHandler>().Car2OponentSP.transform.localPosition = new Vector3(-157, 31, 950);
@@ -74,8 +74,8 @@ public class ScoreHandlerScript : MonoBehaviour {
 	}
 	
 	public void BallAndCarMultiPlayer(){
-		MenuHandlerScript.selectedCarName.rigidbody.velocity=Vector3.zero;
-		MenuHandlerScript.selectedCarName.transform.localPosition = new Vector3 (162, 41, 970);
+		MenuHandlerScript.selectedCar.rigidbody.velocity=Vector3.zero;
+		MenuHandlerScript.selectedCar.transform.localPosition = new Vector3 (162, 41, 970);
 		
 		GameObject.Find("Camera").GetComponent<BumperBallGameTouchHandler>().Car2MP.rigidbody.velocity=Vector3.zero;
 		GameObject.Find("Camera").GetComponent<BumperBallGameTouchHandler>().Car2MP.transform.localPosition =new Vector3(-170, 100, 970);
