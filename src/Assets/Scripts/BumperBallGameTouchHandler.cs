@@ -96,14 +96,14 @@ public class BumperBallGameTouchHandler : TouchHandler
             if (Input.GetKey(KeyCode.UpArrow))
             {
                 this.selectedCar = MenuHandlerScript.selectedCar;
-                this.SetArrows1();
+                this.SetP1Wheels();
                 this.SetP1Torque();
                 OnPlayerInput(upInput, this.selectedCar);
             }
             if (Input.GetKey(KeyCode.W))
             {   
                 this.selectedCar = Car2MP;
-                this.SetArrows2();
+                this.SetP2Wheels();
                 this.SetP2Torque();
                 OnPlayerInput(upInput, this.selectedCar);
             }
@@ -111,14 +111,14 @@ public class BumperBallGameTouchHandler : TouchHandler
             if (Input.GetKey(KeyCode.DownArrow))
             {
                 this.selectedCar = MenuHandlerScript.selectedCar;
-                this.SetArrows1();
+                this.SetP1Wheels();
                 this.SetP1Torque();
                 OnPlayerInput(downInput, this.selectedCar);
             }
             if (Input.GetKey(KeyCode.S))
             {
                 this.selectedCar = Car2MP;
-                this.SetArrows2();
+                this.SetP2Wheels();
                 this.SetP2Torque();
                 OnPlayerInput(downInput, this.selectedCar);
             }
@@ -126,14 +126,14 @@ public class BumperBallGameTouchHandler : TouchHandler
             if (Input.GetKey(KeyCode.LeftArrow))
             {
                 this.selectedCar = MenuHandlerScript.selectedCar;
-                this.SetArrows1();
+                this.SetP1Wheels();
                 this.SetP1Torque();
                 OnPlayerInput(leftInput, this.selectedCar);
             }
             if (Input.GetKey(KeyCode.A))
             {
                 this.selectedCar = Car2MP;
-                this.SetArrows2();
+                this.SetP2Wheels();
                 this.SetP2Torque();
                 OnPlayerInput(leftInput, this.selectedCar);
             }
@@ -141,14 +141,14 @@ public class BumperBallGameTouchHandler : TouchHandler
             if (Input.GetKey(KeyCode.RightArrow))
             {
                 this.selectedCar = MenuHandlerScript.selectedCar;
-                this.SetArrows1();
+                this.SetP1Wheels();
                 this.SetP1Torque();
                 OnPlayerInput(rightInput, this.selectedCar);
             }
             if (Input.GetKey(KeyCode.D))
             {
                 this.selectedCar = Car2MP;
-                this.SetArrows2();
+                this.SetP2Wheels();
                 this.SetP2Torque();
                 OnPlayerInput(rightInput, this.selectedCar);
             }
@@ -211,7 +211,7 @@ public class BumperBallGameTouchHandler : TouchHandler
         if (this.touchedGameObj != null)
         {
             this.selectedCar = GetControllerCar(this.touchedGameObj.transform.parent.name);
-            this.SetArrows1();
+            this.SetP1Wheels();
             // Move the Image in the Joystic Start Postion 
             MoveInnerCircle(this.touchedGameObj, tapPosition);
 
@@ -238,7 +238,7 @@ public class BumperBallGameTouchHandler : TouchHandler
             if (this.touchedGameObj != null)
             {
                 this.selectedCar = GetControllerCar(this.touchedGameObj.transform.parent.name);
-                this.SetArrows1();
+                this.SetP1Wheels();
                 // Move the Image in the Joystic Start Postion 
                 MoveInnerCircle(this.touchedGameObj, tapPosition);
                 OnJoysticInput(this.selectedCar, this.touchedGameObj.transform.position, tapPosition);
@@ -321,7 +321,7 @@ public class BumperBallGameTouchHandler : TouchHandler
         }
     }
 
-    private void SetArrows1()
+    private void SetP1Wheels()
     {
 
         if (MenuHandlerScript.selectedCar != null && MenuHandlerScript.selectedCar.transform.FindChild("LB") != null)
@@ -340,7 +340,7 @@ public class BumperBallGameTouchHandler : TouchHandler
         }
     }
 
-    private void SetArrows2()
+    private void SetP2Wheels()
     {
         if (Car2MP != null && Car2MP.transform.FindChild("LB") != null)
         {
