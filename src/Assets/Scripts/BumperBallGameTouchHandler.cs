@@ -41,10 +41,10 @@ public class BumperBallGameTouchHandler : TouchHandler
     public GameObject BgDraw;
     public GameObject GroundParent;
     private float angleMultiplyer = 350.0f;
-    private float deviceTorque = 200.0f;
-    private float deviceRotSpeed = 4.0f;
-    private float editorTorque = 400.0f;
-    private float editorRotSpeed = 2.0f;
+    private float p2Torque = 200.0f;
+    private float p2RotSpeed = 4.0f;
+    private float p1Torque = 400.0f;
+    private float p1RotSpeed = 2.0f;
     private float radius = 0.35f; // Radius of Image Arrow
     public static bool isMultiplayer;
     private bool isTyreEnable = true;
@@ -73,15 +73,15 @@ public class BumperBallGameTouchHandler : TouchHandler
 
     private void SetP1Torque()
     {
-        torque = editorTorque;
-        rotationalSpeed = editorRotSpeed;
+        torque = p1Torque;
+        rotationalSpeed = p1RotSpeed;
     }
 
 
     private void SetP2Torque()
     {
-        torque = deviceTorque;
-        rotationalSpeed = deviceRotSpeed;
+        torque = p2Torque;
+        rotationalSpeed = p2RotSpeed;
     }
 
 	/// <summary>
