@@ -13,7 +13,7 @@ public class ScoreHandlerScript : MonoBehaviour {
 	public AudioClip audnceclip;
 	
 	public static float maxTime=200;
-	public static float temp;
+	public static float remainingTime;
     public static bool GoalStatusCheck;
 	
 	void Start () {
@@ -31,25 +31,25 @@ public class ScoreHandlerScript : MonoBehaviour {
 	}
 	
 	
-	void OnCollisionEnter(Collision MovingObj)
+	void OnCollisionEnter(Collision collision)
     {
-        if (MovingObj.gameObject.name == "GoalLeft")
+        if (collision.gameObject.name == "GoalLeft")
         {
             leftGoalStatus = true;
             transform.rigidbody.constraints = RigidbodyConstraints.FreezePosition;
-            ResetScore();
+            CountGoal();
 
 
         }
-        else if (MovingObj.gameObject.name == "GoalRight")
+        else if (collision.gameObject.name == "GoalRight")
         {
             rightGoalStatus = true;
             transform.rigidbody.constraints = RigidbodyConstraints.FreezePosition;
-            ResetScore();
+            CountGoal();
 
         }
 
-		if(MovingObj.gameObject.name == "GoalRight" || MovingObj.gameObject.name == "GoalLeft")
+		if(collision.gameObject.name == "GoalRight" || collision.gameObject.name == "GoalLeft")
 		{
 			GameObject.Find("BallSphere").GetComponent<AudioSource>().enabled =true;
 			GameObject.Find("BallSphere").GetComponent<AudioSource>().PlayOneShot(audnceclip);
@@ -100,7 +100,7 @@ public class ScoreHandlerScript : MonoBehaviour {
 		
 		GameObject.Find("RightSideScore").GetComponent<UILabel>().text=scoreRightInc.ToString();
 		GameObject.Find("LeftSideScore").GetComponent<UILabel>().text=scoreleftInc.ToString();
-		temp = maxTime;
+		remainingTime = maxTime;
 	}
 	
 	void DelayForCarReset()
@@ -109,7 +109,7 @@ public class ScoreHandlerScript : MonoBehaviour {
         GoalStatusCheck = false;
 	}
 
-    void ResetScore()
+    void CountGoal()
     {
         GoalStatusCheck = true;
         Invoke("DelayForCarReset", 0f);
@@ -141,13 +141,13 @@ public class ScoreHandlerScript : MonoBehaviour {
 
         if (progStatus == true)
         {
-			temp -= timerSpeed * Time.deltaTime * maxTime;
-            progressBar.sliderValue = temp / maxTime;
+			remainingTime -= timerSpeed * Time.deltaTime * maxTime;
+            progressBar.sliderValue = remainingTime / maxTime;
 
             if (progressBar.sliderValue == 0)
             {
                 progStatus = false;
-				temp=maxTime;
+				remainingTime=maxTime;
                 if (scoreleftInc > scoreRightInc)
                 {
                     GameObject.Find("Camera").GetComponent<BumperBallGameTouchHandler>().restartPanel.SetActive(true);
