@@ -214,8 +214,8 @@ public class ThemeSelection : MonoBehaviour {
     {
         themePrefabInstanceObj = Instantiate(Resources.Load("themePlane" + ThemeChose)) as GameObject;
 		themePrefabInstanceObj.transform.parent=themeParent;
-		themePrefabInstanceObj.transform.localPosition=new Vector3(0,0,0);
-		themePrefabInstanceObj.transform.localScale=new Vector3(1,1,1);
+		themePrefabInstanceObj.transform.localPosition=Vector3.zero;
+		themePrefabInstanceObj.transform.localScale=Vector3.one;
 		themePrefabInstanceObj.name="themePlane"+ThemeChose.ToString();
 	}
 	
