@@ -8,7 +8,7 @@ using Xunit;
 // the scripts keep static state: one test at a time
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of DESIGN.md's list, played with the example's own commands on the scene it builds.
+// One test a job of the game, played with the example's own commands on the scene it builds.
 public class GameTests
 {
 	// every static of the game's scripts and the engine's stand-in as at a first start, read before anything ran
